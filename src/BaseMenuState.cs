@@ -102,7 +102,7 @@ public class BaseMenuState : BaseState {
 	{
 		GameObject mainCamera = GameObject.Find("Main Camera");
 
-		GameObject background = Utils.getChildGameObject(mainCamera, "MainBackground");
+		GameObject background = Utils.getChildGameObject(mainCamera, "MainBackground", true);
 		background.SetActive(active);
 	}
 

@@ -103,7 +103,7 @@ public class ChooseLevelState : BaseMenuState {
 	public void UpdateButtons ()
 	{		
 		GameObject levelContent = Utils.getChildGameObject(rootMenuInstance, "ChooseLevelContent");
-		List<Transform> children = Utils.getChildrenInObject(levelContent);	
+		List<Transform> children = Utils.getChildrenInObject(levelContent, false);	
 
 		int openedLevelCount = Singleton<GiftManager>.Instance.GetOpenedLevelCount();	
 		bool unlocked = Game.Instance.IsUnlocked();

@@ -64,14 +64,14 @@ public class CinemaState : BaseState {
 		if (currentDescription) {
 			currentDescription.SetActive(false);
 		}
-		Utils.getChildGameObject(rootMenuInstance, "LabelWatch").SetActive(false);
-		Utils.getChildGameObject(rootMenuInstance, "LabelWatchAgain").SetActive(true);
+		Utils.getChildGameObject(rootMenuInstance, "LabelWatch", true).SetActive(false);
+		Utils.getChildGameObject(rootMenuInstance, "LabelWatchAgain", true).SetActive(true);
 
 
 		// The type and sprite come from the gift just opened by the progress step, so this must
 		// run after the increment.
 		GiftManager.GiftType lastType = Singleton<GiftManager>.Instance.GetLastOpenedGiftType();
-		if (lastType == GiftManager.GiftType.GIFT_TYPE_PUZZLE) {
+		if (lastType == GiftManager.GiftType.Puzzle) {
 			// The hidden GiftPuzzle and GiftLevel objects stay as templates; each reward shows a
 			// fresh copy under the same parent and scale.
 			showedGift = Instantiate(giftPuzzle, giftPuzzle.transform.position, giftPuzzle.transform.rotation) as GameObject;
@@ -83,7 +83,7 @@ public class CinemaState : BaseState {
 			Image image = objImage.GetComponent<Image>();			
 			image.sprite = Singleton<GiftManager>.Instance.GetLastOpenedPuzzleSprite();
 
-			currentDescription = Utils.getChildGameObject(rootMenuInstance, "LabelDescriptionGiftPuzzle");
+			currentDescription = Utils.getChildGameObject(rootMenuInstance, "LabelDescriptionGiftPuzzle", true);
 			currentDescription.SetActive(true);
 
 		} else {
@@ -96,7 +96,7 @@ public class CinemaState : BaseState {
 			Image image = objImage.GetComponent<Image>();			
 			image.sprite = Singleton<GiftManager>.Instance.GetLastOpenedLevelSprite();			
 
-			currentDescription = Utils.getChildGameObject(rootMenuInstance, "LabelDescriptionGiftLevel");
+			currentDescription = Utils.getChildGameObject(rootMenuInstance, "LabelDescriptionGiftLevel", true);
 			currentDescription.SetActive(true);
 		}
 
@@ -108,7 +108,7 @@ public class CinemaState : BaseState {
 		if (currentDescription) {
 			currentDescription.SetActive(false);
 		}
-		currentDescription = Utils.getChildGameObject(rootMenuInstance, "LabelDescriptionCanceled");
+		currentDescription = Utils.getChildGameObject(rootMenuInstance, "LabelDescriptionCanceled", true);
 		currentDescription.SetActive(true);
 	}
 
@@ -117,7 +117,7 @@ public class CinemaState : BaseState {
 		if (currentDescription) {
 			currentDescription.SetActive(false);
 		}
-		currentDescription = Utils.getChildGameObject(rootMenuInstance, "LabelDescriptionError");
+		currentDescription = Utils.getChildGameObject(rootMenuInstance, "LabelDescriptionError", true);
 		currentDescription.SetActive(true);
 	}
 

@@ -70,9 +70,7 @@ public class ScrollRectSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler 
 		}
 		
 		if(LerpV && snapInV) {
-			// Compares signed velocity, so any downward motion passes the threshold, unlike the
-			// horizontal test.
-			if (scroll.velocity.y < velocityThreshold.y)
+			if (Mathf.Abs(scroll.velocity.y) < velocityThreshold.y)
 			{
 				targetV = points[FindNearest(scroll.verticalNormalizedPosition, points)];
 				scroll.verticalNormalizedPosition = Mathf.Lerp(scroll.verticalNormalizedPosition,targetV,snapSmoothing * scroll.elasticity * Time.deltaTime);

@@ -56,7 +56,7 @@ public class TweenHelper
         float w, float h, bool global)
     {
         float d = fullTime / 4f;
-        OffsetType ofType = global ? OffsetType.Global : OffsetType.Local;
+        OffsetType ofType = global ? OffsetType.GLOBAL : OffsetType.LOCAL;
         List<TweenParam> ret;
         List<TweenParam> animSprites = new List<TweenParam>();
         animSprites.Add(new TweenParam() { type = TweenType.X, initTime = 0, endTime = d,
@@ -95,7 +95,7 @@ public class TweenHelper
         List<EasingCallback> easings, bool global, bool closeToEnd)
     {
         List<TweenParam> animSprites = new List<TweenParam>();
-        OffsetType ofType = global ? OffsetType.Global : OffsetType.Local;
+        OffsetType ofType = global ? OffsetType.GLOBAL : OffsetType.LOCAL;
         float full = 0;
         List<float> lens = new List<float>();
         int n = points.Count;
@@ -143,7 +143,7 @@ public class TweenHelper
         Vector2 to = points[1];
         float avX = (to.x + from.x) / 2;
         float avY = (to.y + from.y) / 2;
-        OffsetType ofType = global ? OffsetType.Global : OffsetType.Local;
+        OffsetType ofType = global ? OffsetType.GLOBAL : OffsetType.LOCAL;
         List<TweenParam> ret;
         List<TweenParam> animSprites = new List<TweenParam>();
         animSprites.Add(new TweenParam() { type = TweenType.X, initTime = 0,
@@ -180,7 +180,7 @@ public class TweenHelper
         Vector2 to = points[1];
         float avX = (to.x + from.x) / 2;
         float avY = (to.y + from.y) / 2;
-        OffsetType ofType = global ? OffsetType.Global : OffsetType.Local;
+        OffsetType ofType = global ? OffsetType.GLOBAL : OffsetType.LOCAL;
         List<TweenParam> ret;
         List<TweenParam> animSprites = new List<TweenParam>();
         animSprites.Add(new TweenParam() { type = TweenType.X, initTime = 0,
@@ -268,7 +268,7 @@ public class TweenHelper
             }
         }
 
-        OffsetType ofType = global ? OffsetType.Global : OffsetType.Local;
+        OffsetType ofType = global ? OffsetType.GLOBAL : OffsetType.LOCAL;
         // Time per unit of sampled path length. Each straight piece gets its length times this
         // value.
         float _global_time = time / full;

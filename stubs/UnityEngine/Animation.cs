@@ -1,0 +1,66 @@
+// Stand-in for Unity's Animation, Animator and ParticleSystem: they only remember what was played.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Animation : Component
+	{
+	}
+
+	public struct AnimatorStateInfo
+	{
+		readonly string state;
+		public float normalizedTime { get; }
+
+		public AnimatorStateInfo(string state, float normalizedTime)
+		{
+			this.state = state;
+			this.normalizedTime = normalizedTime;
+		}
+
+		public bool IsName(string name) => name == state;
+	}
+
+	public class Animator : Behaviour
+	{
+		public float stateLength = 1f;
+		public string currentState { get; private set; }
+		float playTime, startTime;
+		readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
+
+		public void Play(string stateName, int layer = -1, float normalizedTime = 0)
+		{
+			currentState = stateName;
+			playTime = Time.time;
+			startTime = normalizedTime;
+		}
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
+			new AnimatorStateInfo(currentState, (Time.time - playTime) / stateLength + startTime);
+
+		public static int StringToHash(string name)
+		{
+			int h = 17;
+			foreach (char c in name)
+				h = h * 31 + c;
+			return h;
+		}
+
+		public void SetBool(int id, bool value) => bools[id] = value;
+		public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
+		public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
+		public bool GetBool(string name) => GetBool(StringToHash(name));
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+
+		public void Play() => isPlaying = true;
+		public void Stop() => isPlaying = false;
+	}
+
+	public class ParticleSystemRenderer : Renderer
+	{
+	}
+}

@@ -1,0 +1,18 @@
+// Stand-in for Unity's Rect: a 2D rectangle from its corner and size.
+namespace UnityEngine
+{
+	public struct Rect
+	{
+		public float x, y, width, height;
+
+		public Rect(float x, float y, float width, float height)
+		{
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
+		}
+
+		public Vector2 center => new Vector2(x + width / 2, y + height / 2);
+	}
+}
