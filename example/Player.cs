@@ -32,6 +32,7 @@ public class Player
 			break;
 		case "click":
 			Click(words[1], words.Length > 2 ? words[2] : null);
+			Host.Frame(FrameTime);
 			break;
 		case "touch":
 			Press(Number(words[1]), Number(words[2]), Number(words[1]), Number(words[2]), 0);

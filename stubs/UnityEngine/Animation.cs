@@ -9,21 +9,17 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		readonly string state;
 		public float normalizedTime { get; }
 
-		public AnimatorStateInfo(string state, float normalizedTime)
+		public AnimatorStateInfo(float normalizedTime)
 		{
-			this.state = state;
 			this.normalizedTime = normalizedTime;
 		}
-
-		public bool IsName(string name) => name == state;
 	}
 
 	public class Animator : Behaviour
 	{
-		public float stateLength = 1f;
+		readonly float stateLength = 1f;
 		public string currentState { get; private set; }
 		float playTime, startTime;
 		readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
@@ -36,7 +32,7 @@ namespace UnityEngine
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
-			new AnimatorStateInfo(currentState, (Time.time - playTime) / stateLength + startTime);
+			new AnimatorStateInfo((Time.time - playTime) / stateLength + startTime);
 
 		public static int StringToHash(string name)
 		{

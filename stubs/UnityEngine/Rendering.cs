@@ -96,11 +96,8 @@ namespace UnityEngine
 		}
 
 		public void SetTextureOffset(string name, Vector2 v) => offsets[name] = v;
-		public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero;
 		public void SetTextureScale(string name, Vector2 v) => scales[name] = v;
-		public Vector2 GetTextureScale(string name) => scales.TryGetValue(name, out Vector2 v) ? v : Vector2.one;
 		public void SetTexture(string name, Texture t) => textures[name] = t;
-		public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
 		public void SetVector(string name, Vector4 v) => vectors[name] = v;
 		public Vector4 GetVector(string name) => vectors.TryGetValue(name, out Vector4 v) ? v : Vector4.zero;
 		public void SetColor(string name, Color c) => colors[name] = c;
