@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public static class DebugConsole
 {
 	public static bool isVisible = true;
-	public static readonly List<string> lines = new List<string>();
+	static readonly List<string> lines = new List<string>();
 
 	public static void Log(string message, string color = null)
 	{

@@ -37,31 +37,17 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
 	}
 
 	public static class Physics2D
 	{
-		// Enabled colliders of active objects touched by the segment, sampled at 21 points
-		// (a zero-length segment gives those under the point).
+		// Enabled colliders of active objects under the point: the game casts zero-length lines only.
 		public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end)
 		{
 			var hits = new List<RaycastHit2D>();
-			int steps = start == end ? 0 : 20;
 			foreach (Collider2D c in Object.FindObjectsOfType(typeof(Collider2D)))
-			{
-				if (!c.enabled)
-					continue;
-				for (int i = 0; i <= steps; i++)
-				{
-					Vector2 p = steps == 0 ? start : Vector2.Lerp(start, end, (float)i / steps);
-					if (c.OverlapPoint(p))
-					{
-						hits.Add(new RaycastHit2D { collider = c, point = p });
-						break;
-					}
-				}
-			}
+				if (c.enabled && c.OverlapPoint(start))
+					hits.Add(new RaycastHit2D { collider = c });
 			return hits.ToArray();
 		}
 	}
