@@ -26,7 +26,6 @@ namespace UnityEngine
 		}
 
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-		public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
@@ -104,12 +103,6 @@ namespace UnityEngine
 		public static implicit operator Vector3(Vector4 v) => new Vector3(v.x, v.y, v.z);
 		public static implicit operator Vector4(Vector2 v) => new Vector4(v.x, v.y, 0, 0);
 		public static implicit operator Vector2(Vector4 v) => new Vector2(v.x, v.y);
-		public static bool operator ==(Vector4 a, Vector4 b) => a.x == b.x && a.y == b.y && a.z == b.z && a.w == b.w;
-		public static bool operator !=(Vector4 a, Vector4 b) => !(a == b);
-
-		public override bool Equals(object o) => o is Vector4 v && this == v;
-		public override int GetHashCode() => (x, y, z, w).GetHashCode();
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2}, {3:F2})", x, y, z, w);
 	}
 
 	public struct Quaternion
