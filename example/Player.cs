@@ -128,7 +128,6 @@ public class Player
 		{
 			Touch(Vector2.Lerp(from, to, (float)i / moveFrames), TouchPhase.Moved);
 		}
-		Touch(to, TouchPhase.Stationary);
 		Touch(to, TouchPhase.Ended);
 		Host.Frame(FrameTime);
 	}

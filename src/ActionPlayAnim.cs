@@ -25,6 +25,7 @@ public class ActionPlayAnim : ActionBase
 		// Restarts from the beginning on every call: layer -1 picks the first state with this
 		// name, and normalized time 0 rewinds it.
 		animator.Play(stateName, -1, 0.0f);
+		animator.Update(0.0f);
 		AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(0);
 		info = animator.GetCurrentAnimatorStateInfo(0);
 	}

@@ -10,6 +10,7 @@ public class ActionStopSound : ActionBase
 
 	protected override void DoActionInternal()
 	{
+		isFinished = false;
 		if(!audioSource)
 		{
 			audioSource = GetComponent<AudioSource>();

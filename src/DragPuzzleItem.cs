@@ -276,6 +276,7 @@ public class DragPuzzleItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 		layer.UpdateLayerOrder(0);
 		tween.clear();
 		dragObject.transform.localScale = buttonScale;
+		ActiveShadow(false);
 		dragState = ItemState.Stay;
 	}
 

@@ -400,7 +400,7 @@ public class Game : MonoBehaviour
 		List<Transform> list = new List<Transform>();
 		Transform[] ts = fromGameObject.transform.GetComponentsInChildren<Transform>(includeInactive);
 		// Keeps direct children only; the root is skipped because it is the parent object itself.
-		foreach (Transform t in ts) if (t.parent.gameObject == fromGameObject) list.Add(t);
+		foreach (Transform t in ts) if (t.parent == fromGameObject.transform) list.Add(t);
 		return list;
 	}
 	

@@ -32,6 +32,7 @@ public class InputManager : MonoBehaviour
 			{
 				// Remembers the latest held position so a click can measure how far the finger
 				// moved while down.
+				result.activePosition = result.clickPosition;
 				clickResults[i].activePosition = result.clickPosition;
 			}
 
@@ -71,7 +72,7 @@ public class InputManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Picks the hit with the highest sorting layer ID, then the highest order within that layer;
+	/// Picks the hit on the sorting layer drawn last, then the highest order within that layer;
 	/// on ties the later hit wins. Sprite-less hits count as layer 0, order 0.
 	/// </summary>
 	GameObject GetFrontmostRaycastHit(Vector2 pos)
@@ -83,10 +84,10 @@ public class InputManager : MonoBehaviour
 		RaycastHit2D[] hits = Physics2D.LinecastAll(wpos, wpos);
 		if( hits.Length > 0 )
 		{
-			int nLayer = 0;
+			int nLayer = int.MinValue;
 			int[] layerList = new int[hits.Length];
 
-			int nOrder = 0;
+			int nOrder = int.MinValue;
 			int[] orderList = new int[hits.Length];
 			int nFront = 0;
 			for( int i = 0; i < hits.Length; i++ )
@@ -95,7 +96,7 @@ public class InputManager : MonoBehaviour
 				if( sprite )
 				{
 					Debug.Log( "object = " + hits[i].collider.gameObject + ", layer = " + sprite.sortingLayerID + ", order = " + sprite.sortingOrder );
-					layerList[i] = sprite.sortingLayerID;
+					layerList[i] = SortingLayer.GetLayerValueFromID(sprite.sortingLayerID);
 					orderList[i] = sprite.sortingOrder;
 				}
 			}

@@ -12,11 +12,11 @@ public class RendererLayer : MonoBehaviour
 	private string					curLayer = string.Empty;
 
 	/// <summary>
-	/// Renderers are appended on every call, and OnEnable calls this, so each re-enable adds
-	/// duplicates to the list.
+	/// The list is gathered afresh on every call; OnEnable calls this.
 	/// </summary>
 	public string GatherRenderers()
 	{
+		renderers.Clear();
 		MeshRenderer[] meshs = gameObject.GetComponentsInChildren<MeshRenderer>(true);
 		ParticleSystem[] particles = gameObject.GetComponentsInChildren<ParticleSystem>(true);
 

@@ -28,7 +28,7 @@ public class UserPref : Singleton<UserPref>
 		// Booleans are stored as ints, with 1 meaning true. Missing keys fall back to the second
 		// argument.
 		easyMode = PlayerPrefs.GetInt("easyMode", 1) == 1;
-		rateUsShow = PlayerPrefs.GetInt("rateUsShow", 0) == 1;
+		rateUsShow = PlayerPrefs.GetInt("rateUsShow", 1) == 1;
 		rateUsClicked = PlayerPrefs.GetInt("rateUsClicked", 0) == 1;
 		playCount = PlayerPrefs.GetInt("playCount", 0);
 		skipPuzzle = PlayerPrefs.GetInt("skipPuzzle", 0) == 1;
@@ -41,6 +41,7 @@ public class UserPref : Singleton<UserPref>
 	public void Save()
 	{
 		PlayerPrefs.SetInt("easyMode", easyMode ? 1 : 0);
+		PlayerPrefs.SetInt("rateUsShow", rateUsShow ? 1 : 0);
 		PlayerPrefs.SetInt("rateUsClicked", rateUsClicked ? 1 : 0);
 		PlayerPrefs.SetInt("playCount", playCount);
 		PlayerPrefs.SetInt("skipPuzzle", skipPuzzle ? 1 : 0);

@@ -204,7 +204,7 @@ public static class Utils
             {
                 // With deepSearch false, only direct children match, and deeper objects with the
                 // same name are skipped.
-                if (deepSearch || t.parent.gameObject == fromGameObject)
+                if (deepSearch || t.parent == fromGameObject.transform)
                 {
                     return t.gameObject;
                 }
@@ -221,7 +221,7 @@ public static class Utils
         {
             // Keeps direct children only. With includeInactive false, inactive children are left
             // out.
-            if (t.parent.gameObject == fromGameObject)
+            if (t.parent == fromGameObject.transform)
             {
                 list.Add(t);
             }

@@ -19,6 +19,7 @@ public class LevelTests
 			GameObject tapper = GameObject.Find("Tapper");
 			run.Do("touch -4 2", "wait 0.5");
 			Assert.Equal("Jump", tapper.GetComponent<Animator>().currentState);
+			Assert.NotNull(tapper.GetComponent<ActionClickController>());
 			Assert.True(tapper.GetComponentsInChildren<ParticleSystem>()[0].isPlaying);
 			run.Do("wait 1");
 			Assert.Null(tapper.GetComponent<ActionClickController>());
@@ -50,6 +51,20 @@ public class LevelTests
 			Assert.NotNull(item.GetComponent<ActionDragController>());
 			run.Do("back", "wait 2");
 			Assert.IsType<ChooseLevelState>(run.State);
+		}
+	}
+
+	[Fact]
+	public void TheTouchGoesToTheSpriteOnTheFrontLayer()
+	{
+		using (GameRun run = StartLevel())
+		{
+			GameObject balloon = GameObject.Find("Balloon");
+			balloon.transform.position = new Vector3(-4, -2, 0);
+			balloon.GetComponent<SpriteRenderer>().sortingLayerName = "Foreground";
+			run.Do("touch -4 -2");
+			Assert.Equal("Pop", balloon.GetComponent<Animator>().currentState);
+			Assert.Equal(new Vector3(-4, -2, 0), GameObject.Find("Item").transform.position);
 		}
 	}
 

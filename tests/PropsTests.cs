@@ -93,6 +93,37 @@ public class PropsTests
 	}
 
 	[Fact]
+	public void AStopSoundActionFadesOutAgainWhenItRunsAgain()
+	{
+		using (GameRun run = new GameRun())
+		{
+			AudioSource source = new GameObject("Sound").AddComponent<AudioSource>();
+			ActionStopSound stopSound = source.gameObject.AddComponent<ActionStopSound>();
+			for (int i = 0; i < 2; i++)
+			{
+				source.volume = 1;
+				source.Play();
+				stopSound.Action();
+				run.Do("wait 0.2");
+				Assert.False(stopSound.IsFinished());
+				run.Do("wait 0.5");
+				Assert.True(stopSound.IsFinished());
+				Assert.False(source.isPlaying);
+			}
+		}
+	}
+
+	[Fact]
+	public void TheChildrenOfATopLevelObjectAreFound()
+	{
+		using (GameRun run = new GameRun())
+		{
+			Assert.Equal(4, Utils.getChildrenInObject(GameObject.Find("GameWorld"), true).Count);
+			Assert.Equal(4, Game.getChildrenInObject(GameObject.Find("GameWorld"), true).Count);
+		}
+	}
+
+	[Fact]
 	public void ALocationLoggerLogsItsPosition()
 	{
 		using (GameRun run = new GameRun())

@@ -90,7 +90,7 @@ public class PuzzleTests
 			run.Do("uidrag Slot0 0 -4", "wait 1");
 			Assert.Same(piece, Slot(0).GetDragged());
 			Assert.True((piece.transform.position - GameObject.Find("Slot0").transform.position).magnitude < 0.01f);
-			Assert.Equal("Custom/MaskShadowShader", piece.GetComponent<Renderer>().material.shader.name);
+			Assert.Equal("Custom/MaskShader", piece.GetComponent<Renderer>().material.shader.name);
 
 			UserPref.Instance.easyMode = false;
 			List<Vector3> free = Places();

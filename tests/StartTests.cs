@@ -12,6 +12,7 @@ public class StartTests
 			run.Do("wait 3", "look");
 			Assert.IsType<ChooseLevelState>(run.State);
 			string log = run.Log.ToString();
+			Assert.True(UserPref.Instance.rateUsShow);
 			Assert.Contains("Start game", log);
 			Assert.Contains("OnSoomlaStoreInitialized", log);
 			Assert.Contains("ANALYTICS StartSession", log);

@@ -1,4 +1,6 @@
 // Stand-in for Unity's Animation, Animator and ParticleSystem: they only remember what was played.
+// As in Unity, a Play takes effect at the animator's next update: the host's, after the frame's
+// Update calls, or a script's Update(0).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -21,14 +23,24 @@ namespace UnityEngine
 	{
 		readonly float stateLength = 1f;
 		public string currentState { get; private set; }
-		float playTime, startTime;
+		string nextState;
+		float playTime, startTime, nextTime;
 		readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
 
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0)
 		{
-			currentState = stateName;
+			nextState = stateName;
+			nextTime = normalizedTime;
+		}
+
+		public void Update(float deltaTime)
+		{
+			if (nextState == null)
+				return;
+			currentState = nextState;
 			playTime = Time.time;
-			startTime = normalizedTime;
+			startTime = nextTime;
+			nextState = null;
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>

@@ -15,7 +15,8 @@ namespace UnityEngine
 		static readonly Dictionary<(System.Type, string), MethodInfo> methods = new Dictionary<(System.Type, string), MethodInfo>();
 
 		// Time; for active scripts present when the frame began, every due Start, then every Update;
-		// then coroutines, destroys that are due, and finally this frame's input is forgotten.
+		// then the animators, coroutines, destroys that are due, and finally this frame's input is
+		// forgotten.
 		public static void Frame(float deltaTime)
 		{
 			Time.deltaTime = deltaTime * Time.timeScale;
@@ -32,6 +33,8 @@ namespace UnityEngine
 			foreach (MonoBehaviour m in present)
 				if (m.on && m.started)
 					m.Message("Update");
+			foreach (Animator a in Object.FindObjectsOfType(typeof(Animator)))
+				a.Update(0);
 			foreach (Coroutine c in coroutines.ToArray())
 				if (!c.done && c.frame != Time.frameCount && (c.waitFor == null || c.waitFor.done) && Time.time >= c.resumeAt)
 					Step(c);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's renderers, Material, Shader, Texture, Sprite and Gizmos: plain state, nothing is drawn.
+// Stand-in for Unity's renderers, sorting layers, Material, Shader, Texture, Sprite and Gizmos: plain state, nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,13 +13,14 @@ namespace UnityEngine
 		Material shared, own;
 		Material[] array;
 
-		// Layers get increasing ids in the order their names are first seen.
+		// Layers are drawn in the order their names are first seen, Default first; as in Unity, their
+		// unique ids do not follow that order: 0, -1, -2...
 		public int sortingLayerID
 		{
 			get
 			{
 				if (!layerIds.TryGetValue(sortingLayerName, out int id))
-					layerIds[sortingLayerName] = id = layerIds.Count;
+					layerIds[sortingLayerName] = id = -layerIds.Count;
 				return id;
 			}
 		}
@@ -43,6 +44,11 @@ namespace UnityEngine
 		}
 
 		public Material[] materials => array ?? (material == null ? new Material[0] : array = new[] { material });
+	}
+
+	public static class SortingLayer
+	{
+		public static int GetLayerValueFromID(int id) => -id;
 	}
 
 	public class SpriteRenderer : Renderer
