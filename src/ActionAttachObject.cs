@@ -11,14 +11,11 @@ public class ActionAttachObject : ActionBase
 		// World position is saved before reparenting and put back after, so the object stays where
 		// it was on screen under its new parent.
 		Vector3 startPosition = attachedObject.transform.position;
-		Vector3 startScale = attachedObject.transform.lossyScale;
 		
 		// attachedObject and parentObject are used without a null check and must both be set.
 		attachedObject.transform.parent = parentObject.transform;
 		attachedObject.transform.position = startPosition;
 		
 		Debug.Log("==== Attach");
-	
-		Animation anim = GetComponent< Animation >();
 	}	
 }

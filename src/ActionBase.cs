@@ -19,8 +19,6 @@ public class ActionBase : MonoBehaviour
 	
 	virtual public void Update()
 	{
-		ActionPlayAnim anim = gameObject.GetComponent< ActionPlayAnim >();
-		
 		if( started == true )
 		{
 			timeToStart -= Time.deltaTime;

@@ -79,8 +79,6 @@ public class ActionDragController : ActionControllerBase
 		if(dragState != ItemState.Drag)
 			return;
 		
-		Vector3 startDragedPosition = dragged.position;
-
 		tween.clear();
 		
 

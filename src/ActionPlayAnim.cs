@@ -26,8 +26,6 @@ public class ActionPlayAnim : ActionBase
 		// name, and normalized time 0 rewinds it.
 		animator.Play(stateName, -1, 0.0f);
 		animator.Update(0.0f);
-		AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(0);
-		info = animator.GetCurrentAnimatorStateInfo(0);
 	}
 
 	protected override float GetPlayTimeInternal()

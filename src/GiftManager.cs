@@ -114,10 +114,9 @@ public class GiftManager : Singleton<GiftManager>
     {
         int lastOpenedIndex = GetOpenedPuzzleCount();
         DebugConsole.Log("GetLastOpenedPuzzleSprite index = " + lastOpenedIndex);
-        GameObject lastOpened = null;
 
         // Only direct children of Puzzles match, named by the bare number, for example "10".
-        lastOpened = Utils.getChildGameObject(puzzles, lastOpenedIndex.ToString(), true, false);
+        GameObject lastOpened = Utils.getChildGameObject(puzzles, lastOpenedIndex.ToString(), true, false);
         if (lastOpened == null)
         {
             Debug.LogError("Wrong puzzle index");

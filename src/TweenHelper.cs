@@ -57,7 +57,6 @@ public class TweenHelper
     {
         float d = fullTime / 4f;
         OffsetType ofType = global ? OffsetType.GLOBAL : OffsetType.LOCAL;
-        List<TweenParam> ret;
         List<TweenParam> animSprites = new List<TweenParam>();
         animSprites.Add(new TweenParam() { type = TweenType.X, initTime = 0, endTime = d,
             initValue = x - w, endValue = x, easing = Easing.Sine.easeIn, offsetType = ofType});
@@ -75,8 +74,7 @@ public class TweenHelper
             initValue = y, endValue = y - h, easing = Easing.Sine.easeOut, offsetType = ofType});
         animSprites.Add(new TweenParam() { type = TweenType.Y, initTime = 3 * d, endTime = 4 * d,
             initValue = y - h, endValue = y, easing = Easing.Sine.easeIn, offsetType = ofType});
-        ret = animSprites;
-        return ret;
+        return animSprites;
     }
 
     public static List<TweenParam> createLines(float time, List<Vector2> points,
@@ -144,7 +142,6 @@ public class TweenHelper
         float avX = (to.x + from.x) / 2;
         float avY = (to.y + from.y) / 2;
         OffsetType ofType = global ? OffsetType.GLOBAL : OffsetType.LOCAL;
-        List<TweenParam> ret;
         List<TweenParam> animSprites = new List<TweenParam>();
         animSprites.Add(new TweenParam() { type = TweenType.X, initTime = 0,
             endTime = time / 4, initValue = from.x, endValue = avX,
@@ -158,8 +155,7 @@ public class TweenHelper
         animSprites.Add(new TweenParam() { type = TweenType.Y, initTime = time / 4,
             endTime = time / 2, initValue = avY, endValue = to.y,
             easing = Easing.Sine.easeOut, offsetType = ofType });
-        ret = animSprites;
-        return ret;
+        return animSprites;
     }
 
     // простая сложная последовательность из 4х прямых
@@ -181,7 +177,6 @@ public class TweenHelper
         float avX = (to.x + from.x) / 2;
         float avY = (to.y + from.y) / 2;
         OffsetType ofType = global ? OffsetType.GLOBAL : OffsetType.LOCAL;
-        List<TweenParam> ret;
         List<TweenParam> animSprites = new List<TweenParam>();
         animSprites.Add(new TweenParam() { type = TweenType.X, initTime = 0,
             endTime = time / 4, initValue = from.x, endValue = avX,
@@ -207,8 +202,7 @@ public class TweenHelper
         animSprites.Add(new TweenParam() { type = TweenType.Y, initTime = time * 3f / 4f,
             endTime = time, initValue = avY, endValue = from.y,
             easing = Easing.Sine.easeOut, offsetType = ofType });
-        ret = animSprites;
-        return ret;
+        return animSprites;
     }
 
     public static List<TweenParam> createSpline(float time, List<Vector2> points)

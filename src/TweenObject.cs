@@ -125,13 +125,11 @@ public class TweenObject : MonoBehaviour
 				}
 			}
 
-			bool tweenLoop = loop;
-
 			// The spline ignores per-point easings and always loops; the line version uses the
 			// easings and the loop flag.
 			List<TweenParam> parms = tweenType==ETweenType.Spline ?
 				TweenHelper.createSpline (tweenPathTime, points, !localSpace, 0.1f) :
-					TweenHelper.createLines(tweenPathTime, points, easings, !localSpace, tweenLoop);
+					TweenHelper.createLines(tweenPathTime, points, easings, !localSpace, loop);
 			
 			AddTween(parms, loop, progress);
 		}
