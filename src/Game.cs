@@ -233,7 +233,7 @@ public class Game : MonoBehaviour
 
 		Singleton<Advertising>.Instance.InitAds();
 		// Start always ends on the logo state, with no transition because curState is still null.
-		setState((BaseState)this.GetComponent<LogoState>());
+		setState(this.GetComponent<LogoState>());
 	}
 	
 	public void setState(string type)
@@ -292,7 +292,7 @@ public class Game : MonoBehaviour
 	{
 		curState.ActivateUI(false);
 		float transitionTime = transition.transitionTime;
-		GameObject stateTransition = GameObject.Instantiate( transition.gameObject ) as GameObject; 
+		GameObject stateTransition = GameObject.Instantiate( transition.gameObject );
 		stateTransition.transform.parent = transition.transform.parent;
 		stateTransition.transform.position = transition.transform.position;
 		stateTransition.SetActive(true);

@@ -37,7 +37,7 @@ public class ScrollRectSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler 
 			points = new float[count];
 			
 			// Spreads the points over 0..1, e.g. 5 children give 0, 0.25, 0.5, 0.75 and 1.
-			float step = count > 1 ? 1.0f / (float)(count-1) : 0f;
+			float step = count > 1 ? 1.0f / (count-1) : 0f;
 
 			for(int i = 0; i < count; i++) {
 				points [i] = i * step;

@@ -242,11 +242,11 @@ public class TweenHelper
             // Samples at t = step / steps, always below 1, so a span's end point is the next
             // span's first sample. Example: a span of length 0.35 with lengthPerPart 0.1 gives 4
             // samples at t 0, 0.25, 0.5 and 0.75. A zero-length span adds no samples.
-            int steps = (int)System.Math.Ceiling(d.magnitude / (float)(lengthPerPart));
+            int steps = (int)System.Math.Ceiling(d.magnitude / lengthPerPart);
 
             for (int step = 0; step < steps; ++step)
             {
-                float t = (float)step / (float)steps;
+                float t = (float)step / steps;
                 var p = catmullRom(new Vector2(p1.x, p1.y), new Vector2(p2.x, p2.y),
                     new Vector2(p3.x, p3.y), new Vector2(p4.x, p4.y), t);
                 // The first sample records no length. This makes lens[k] the distance from
