@@ -456,16 +456,16 @@ public class Game : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The value 9 means no language has been chosen yet. The system language is matched by enum
-	/// name against the first nine Localization languages.
+	/// Languages.None means no language has been chosen yet. The system language is matched by enum
+	/// name against the Localization languages before None.
 	/// </summary>
 	void InitLocalization()
 	{
 		DebugConsole.Log( "Application.systemLanguage - " + Application.systemLanguage.ToString() );
-		if( Singleton<UserPref>.Instance.curLang == 9 )
+		if( Singleton<UserPref>.Instance.curLang == (int)Localization.Languages.None )
 		{
 			string strSystemLang = Application.systemLanguage.ToString();
-			for( int i = 0; i < 9; i++ )
+			for( int i = 0; i < (int)Localization.Languages.None; i++ )
 			{
 				Localization.Languages language = (Localization.Languages)i;
 				if ( strSystemLang == language.ToString() )

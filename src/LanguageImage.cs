@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class LanguageImage : MonoBehaviour 
 {
-	public Sprite[] sprites = new Sprite[8];
+	public Sprite[] sprites = new Sprite[(int)Localization.Languages.Count];
 	void Start () 
 	{
 		UpdateImage();

@@ -11,7 +11,7 @@ public class UserPref : Singleton<UserPref>
 
 	public bool skipPuzzle;
 
-	public int curLang = 9;
+	public int curLang = (int)Localization.Languages.None;
 
 	protected UserPref()
 	{
@@ -32,7 +32,7 @@ public class UserPref : Singleton<UserPref>
 		rateUsClicked = PlayerPrefs.GetInt("rateUsClicked", 0) == 1;
 		playCount = PlayerPrefs.GetInt("playCount", 0);
 		skipPuzzle = PlayerPrefs.GetInt("skipPuzzle", 0) == 1;
-		curLang = PlayerPrefs.GetInt("language", 9);
+		curLang = PlayerPrefs.GetInt("language", (int)Localization.Languages.None);
         giftProgress = PlayerPrefs.GetInt("progress", 0);
         DebugConsole.Log("Gift progress save = " + giftProgress, "error");
         playCount++;
