@@ -12,10 +12,10 @@ public class Factory<Product>
     /// </summary>
     public void GenerateFromAssembly()
     {
-        Type[] array = Assembly.GetAssembly(typeof(Product)).GetTypes();
-        for (int j = 0; j < array.Length; j++)
+        Type[] types = Assembly.GetAssembly(typeof(Product)).GetTypes();
+        for (int i = 0; i < types.Length; i++)
         {
-            Type type = array[j];
+            Type type = types[i];
             if (typeof(Product).IsAssignableFrom(type) && type != typeof(Product))
             {
                 map.Add(type.Name, type);

@@ -146,6 +146,7 @@ public class InputManager : MonoBehaviour
 			Touch touch = Input.touches[touchID];
 			return touch.phase != TouchPhase.Ended;
 		}
+		else
 		{
 			return false;
 		}

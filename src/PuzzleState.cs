@@ -72,33 +72,33 @@ public class PuzzleState : BaseGameState
 	private void InitComponents()
 	{
 		ParticleSystem[] particleSystems = curLevelObject.transform.GetComponentsInChildren<ParticleSystem>(true);
-		foreach (ParticleSystem current in particleSystems)
+		foreach (ParticleSystem particleSystem in particleSystems)
 		{
-			Object.Destroy(current);
+			Object.Destroy(particleSystem);
 		}
 
 		Animator[] animators = curLevelObject.transform.GetComponentsInChildren<Animator>(true);
-		foreach (Animator current in animators)
+		foreach (Animator animator in animators)
 		{
-			Object.Destroy(current);
+			Object.Destroy(animator);
 		}
 
 		ActionControllerBase[] actionControllerBases = curLevelObject.transform.GetComponentsInChildren<ActionControllerBase>(true);
-		foreach (ActionControllerBase current in actionControllerBases)
+		foreach (ActionControllerBase actionController in actionControllerBases)
 		{
-			Object.Destroy(current);
+			Object.Destroy(actionController);
 		}
 
 		ActionBase[] actionBases = curLevelObject.transform.GetComponentsInChildren<ActionBase>(true);
-		foreach (ActionBase current in actionBases)
+		foreach (ActionBase action in actionBases)
 		{
-			Object.Destroy(current);
+			Object.Destroy(action);
 		}
 
 		AudioSource[] audioSources = curLevelObject.transform.GetComponentsInChildren<AudioSource>(true);
-		foreach (AudioSource current in audioSources)
+		foreach (AudioSource audioSource in audioSources)
 		{
-			Object.Destroy(current);
+			Object.Destroy(audioSource);
 		}
 	}
 
@@ -127,9 +127,9 @@ public class PuzzleState : BaseGameState
 		float camFov = targetCam.orthographicSize * 2.0f;
 		// получаем доступные кнопки
 		List<DragPuzzleItem> puzzleButtons = new List<DragPuzzleItem>(rootMenuInstance.transform.GetComponentsInChildren<DragPuzzleItem>(true));
-		foreach (DragPuzzleItem current in puzzleButtons)
+		foreach (DragPuzzleItem button in puzzleButtons)
 		{
-			current.gameObject.SetActive(false);
+			button.gameObject.SetActive(false);
 		}
 
 		// получаем список доступных паззлов
@@ -179,9 +179,9 @@ public class PuzzleState : BaseGameState
 		// заведем отдельный список для управления состоянием
 		activePuzzleButtons = new List<DragPuzzleItem>(puzzleButtons);
 		
-		foreach (Transform current in puzzleItems)
+		foreach (Transform item in puzzleItems)
 		{
-			GameObject puzzleLevelObj = current.gameObject;
+			GameObject puzzleLevelObj = item.gameObject;
 			SpriteRenderer spriteRenderer = puzzleLevelObj.GetComponent<SpriteRenderer>();
 			GameObject puzzleItem = Instantiate(puzzlePieceTemplate);
 			puzzleItem.transform.parent = curLevelObject.transform;
