@@ -254,9 +254,9 @@ public class DragPuzzleItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 		renderer.material.shader = Shader.Find(shadow ? shaderWithShadow : shaderNoShadow);
 	}
 	
-	void CatchInputs(bool flag)
+	void CatchInputs(bool enlarge)
 	{
-		if(flag)
+		if(enlarge)
 		{
 			transform.localScale = new Vector3(30f, 30f, 30f);
 		}
